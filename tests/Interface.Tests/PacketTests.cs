@@ -11,15 +11,15 @@ namespace Interface.Tests {
 
         [Fact]
         public void GetCommandFramesCommandAndData() {
-            Assert.Equal(Convert.FromHexString("B6290001 18 946C".Replace(" ", "")), CommandGenerator.GetCommand(Command.GET_CURRENT_STATUS));
-            Assert.Equal(Convert.FromHexString("B6290006 17 48656C6C6F 0889".Replace(" ", "")),
+            Assert.Equal(Convert.FromHexString("B629000118946C"), CommandGenerator.GetCommand(Command.GET_CURRENT_STATUS));
+            Assert.Equal(Convert.FromHexString("B62900061748656C6C6F0889"),
                 CommandGenerator.GetCommand(Command.PRINT_LINE, Encoding.ASCII.GetBytes("Hello")));
         }
 
         [Fact]
         public void GetResponseFramesResultAndData() {
-            Assert.Equal(Convert.FromHexString("B6290001 05 08AF".Replace(" ", "")), ResponseGenerator.GetResponse(5));
-            Assert.Equal(Convert.FromHexString("B6290004 00 010203 27E6".Replace(" ", "")), ResponseGenerator.GetResponse(0, new byte[] { 1, 2, 3 }));
+            Assert.Equal(Convert.FromHexString("B62900010508AF"), ResponseGenerator.GetResponse(5));
+            Assert.Equal(Convert.FromHexString("B62900040001020327E6"), ResponseGenerator.GetResponse(0, new byte[] { 1, 2, 3 }));
         }
 
         [Fact]
