@@ -6,9 +6,9 @@ using System.Threading;
 namespace Interface {
     public static class PortHelper {
         public static byte[] ReadResponse(SerialPort port) {
-            // Sized for the 4 header bytes plus up to 1026 more; a length field above 1024 would
-            // overrun this buffer.
-            var result = new byte[1030];
+            // Sized for the 4 header bytes, the largest length the 16-bit field can give and the
+            // CRC.
+            var result = new byte[4 + 0xFFFF + 2];
             const int num = 4;
             for(int i = 0; i < num; i++) {
                 port.Read(result, i, 1);
