@@ -31,7 +31,7 @@ namespace Interface {
                 }
             }
 
-            port.Read(result, 0x04, len + 2);
+            port.Read(result, 0x04, Math.Min(len + 2, port.BytesToRead));
 
             // Trims the buffer to header, body and CRC so IsValid can check the length against the
             // array size.

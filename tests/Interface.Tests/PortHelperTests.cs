@@ -30,6 +30,11 @@ namespace Interface.Tests {
                 writer.Write(packet, 0, packet.Length);
                 var error = Assert.Throws<Exception>(() => PortHelper.ReadResponse(reader));
                 Assert.Equal("No data to read", error.Message);
+
+                // A header with nothing after it is a short read, not a wait for the next packet.
+                writer.Write(new byte[] { 0xB6, 0x29, 0x00, 0x04 }, 0, 4);
+                error = Assert.Throws<Exception>(() => PortHelper.ReadResponse(reader));
+                Assert.Equal("No data to read", error.Message);
             } finally {
                 socat.Kill();
                 Directory.Delete(dir, true);
