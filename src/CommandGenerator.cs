@@ -50,8 +50,7 @@ namespace Interface {
         private static readonly byte[] START_BYTES = { 0xB6, 0x29 };
 	
         public static byte[] GetCommand(Command command) {
-            var errorData = new byte[0];
-            return GetCommand(command, errorData);
+            return GetCommand(command, new byte[0]);
         }
         public static byte[] GetCommand(Command command, byte[] data) {
             var packet = new List<byte>();

@@ -9,8 +9,7 @@ namespace Interface {
         private static readonly byte[] START_BYTES = { 0xB6, 0x29 };
         
         public static byte[] GetResponse(byte result) {
-            var errorData = new byte[0];
-            return GetResponse(result, errorData);
+            return GetResponse(result, new byte[0]);
         }
         public static byte[] GetResponse(byte result, byte[] data) {
             var packet = new List<byte>();
