@@ -9,8 +9,8 @@ namespace Interface {
             // Sized for the 4 header bytes, the largest length the 16-bit field can give and the
             // CRC.
             var result = new byte[4 + 0xFFFF + 2];
-            const int num = 4;
-            for(int i = 0; i < num; i++) {
+            const int headerLength = 4;
+            for(int i = 0; i < headerLength; i++) {
                 port.Read(result, i, 1);
             }
             // Length is big-endian and counts result plus data; the CRC adds 2 more bytes after
@@ -31,7 +31,7 @@ namespace Interface {
                 }
             }
 
-            port.Read(result, 0x04, Math.Min(len + 2, port.BytesToRead));
+            port.Read(result, headerLength, Math.Min(len + 2, port.BytesToRead));
 
             // Trims the buffer to header, body and CRC so IsValid can check the length against the
             // array size.
